@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class SoundManagerRoll : MonoBehaviour {
+
+    void Start()
+    {
+        if (PlayerPrefs.HasKey("sfx_volume"))
+        {
+            audio.volume = PlayerPrefs.GetFloat("sfx_volume");
+        }
+    }
+
+    public void startOnwall()
+    {
+        // The isPlaying guard keeps repeated calls from restarting the loop from the beginning.
+        if (!audio.isPlaying)
+        {
+            audio.loop = true;
+            audio.Play();
+        }
+    }
+    public void stopOnwall()
+    {
+        if (audio.isPlaying)
+        {
+            audio.loop = false;
+            audio.Stop();
+        }
+    }
+    void timedStop()
+    {
+        audio.Stop();
+    }
+}
