@@ -36,7 +36,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object and setting, for a new run of the host.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in Objects.ToList()) g.destroyed = true;
+			foreach (GameObject g in Objects.ToList()) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 			roots.Clear(); toDestroy.Clear(); invokes.Clear(); routines.Clear();
 			levelToLoad = null; QuitRequested = false; Errors.Clear(); fixedTime = 0;
 			Time.Reset(); Input.EndFrame(); Input.SetAxes.Clear(); Input.joystickCount = 0;
