@@ -388,8 +388,8 @@ public class GameManager : MonoBehaviour {
 		
 		try{
 			
-			// PlayerPrefs returns 0 for a key that has never been saved, so on first run both
-			// volumes start at 0.
+			// PlayerPrefs returns 0 for a key that has never been saved; the sound managers store
+			// their starting volumes under these keys on first run.
 			SFXSlider.sliderValue = PlayerPrefs.GetFloat("SFXVolume");
 			IngameSFXSlider.sliderValue = PlayerPrefs.GetFloat("SFXVolume");
 			MusicSlider.sliderValue = PlayerPrefs.GetFloat("MusicVolume");
@@ -875,6 +875,7 @@ public class GameManager : MonoBehaviour {
 			if(Mathf.Round(Player1.currentHeightMeters)>currentLocalHighscore)
 			{
 			int newLocalHighscore = (int)Mathf.Round(Player1.currentHeightMeters);
+				PlayerPrefs.SetInt("localHighscore", newLocalHighscore);
 				if (TargetPlatform == Platform.Gamestick)
 				{
 					Debug.Log("highscore stuff");

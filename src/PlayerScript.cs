@@ -321,9 +321,7 @@ public class PlayerScript : MonoBehaviour
 		else if(transform.position.x<centerBetweenWalls) //is the playa left of da midello?
 		{
 			float magWidth = widthBetweenWalls/2;
-			// Uses raw x, not x minus center, so this side only matches the right side when the
-			// center is 0.
-			float distance = transform.position.x;
+			float distance = transform.position.x - centerBetweenWalls;
 			magPercentage = Mathf.Abs(distance/magWidth - 0.1f);
 		}
 		

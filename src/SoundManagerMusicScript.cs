@@ -31,15 +31,15 @@ public class SoundManagerMusicScript : MonoBehaviour
         }
         DontDestroyOnLoad(this.gameObject);	
 		
-		if(PlayerPrefs.HasKey("music_volume"))
+		if(PlayerPrefs.HasKey("MusicVolume"))
 		{
-			audio.volume = PlayerPrefs.GetFloat("music_volume");
+			audio.volume = PlayerPrefs.GetFloat("MusicVolume");
 			// maxVol is taken from the saved volume and caps how far turnUp raises it after a
 			// boost.
 			maxVol = audio.volume;
 		}else
 		{
-			PlayerPrefs.SetFloat("music_volume",audio.volume);
+			PlayerPrefs.SetFloat("MusicVolume",audio.volume);
 		}
     }
 	

@@ -4,9 +4,9 @@ public class SoundManagerRoll : MonoBehaviour {
 
     void Start()
     {
-        if (PlayerPrefs.HasKey("sfx_volume"))
+        if (PlayerPrefs.HasKey("SFXVolume"))
         {
-            audio.volume = PlayerPrefs.GetFloat("sfx_volume");
+            audio.volume = PlayerPrefs.GetFloat("SFXVolume");
         }
     }
 

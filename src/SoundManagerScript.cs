@@ -37,14 +37,14 @@ public class SoundManagerScript : MonoBehaviour {
 
 	void Awake()
 	{
-		if(PlayerPrefs.HasKey("sfx_volume"))
+		if(PlayerPrefs.HasKey("SFXVolume"))
 		{
-			audio.volume	=	PlayerPrefs.GetFloat("sfx_volume");
+			audio.volume	=	PlayerPrefs.GetFloat("SFXVolume");
 		}
 		else
 		{
 			// Stores the inspector volume on first run so later scenes read the same setting.
-			PlayerPrefs.SetFloat("sfx_volume", audio.volume);
+			PlayerPrefs.SetFloat("SFXVolume", audio.volume);
 		}
 	}
 
