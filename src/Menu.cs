@@ -380,6 +380,8 @@ public class Menu : MonoBehaviour
     }
     void StartMultiButton()
     {
+        // RestartGame reloads into multiplayer only when player 1 is marked as a multiplayer one.
+        gameManagerObject.Player1.multiPlayer = true;
         gameManagerObject.StartGameWorkAround();
     }
 

@@ -183,6 +183,7 @@ namespace Play
 
 			gm.GameOverPanel = Obj("GameOverPanel", ui, false);
 			gm.GameOverDarkSprite = Obj("GameOverDarkSprite", gm.GameOverPanel).AddComponent<UISprite>();
+			gm.GameOverDarkSprite.spriteName = "dark";
 			gm.GameOverDarkSprite.color = new Color(1, 1, 1, 0);
 			gm.GameOverPlayer1Win = Label("GameOverPlayer1Win", gm.GameOverPanel, "Player 1 wins!", false).gameObject;
 			gm.GameOverPlayer2Win = Label("GameOverPlayer2Win", gm.GameOverPanel, "Player 2 wins!", false).gameObject;

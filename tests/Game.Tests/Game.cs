@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -21,6 +22,31 @@ static class Game
 		Host host = New(platform, server);
 		host.Run("key space", "wait 0.2", "key space", "wait 0.2", "key a");
 		return host;
+	}
+
+	/// <summary>A single player climb in the mode that many steps right of the first, just launched.</summary>
+	public static Host Climbing(int mode = 0, Host host = null)
+	{
+		host = host ?? AtMainMenu();
+		host.Run("click main_menu_btn/single");
+		for (int i = 0; i < mode; i++) host.Run("click SinglePanel/right");
+		host.Run("click SinglePanel/start", "wait 0.1", "button Fire1", "wait 2");
+		return host;
+	}
+
+	/// <summary>Two players climbing in the multi player mode with that index, just launched.</summary>
+	public static Host TwoPlayers(int mode)
+	{
+		Host host = AtMainMenu();
+		host.Run("joysticks 2", "click main_menu_btn/multi");
+		for (int i = 0; i < mode; i++) host.Run("click MultiPanel/right");
+		host.Run("click MultiPanel/start", "wait 0.1", "button Fire1", "button p2_Fire1", "wait 2");
+		return host;
+	}
+
+	public static string[] Panels(this Host host)
+	{
+		return host.Screen().Split('\n').Where(l => l.StartsWith("panel ")).Select(l => l.Substring(6)).ToArray();
 	}
 
 	/// <summary>What the screen shows, once no script has thrown.</summary>
