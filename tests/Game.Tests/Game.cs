@@ -10,16 +10,15 @@ using Xunit;
 /// <summary>Starts the game through Play's host, each run with a settings folder of its own.</summary>
 static class Game
 {
-	public static Host New(string platform = "PC", string server = null)
+	public static Host New(string platform = "PC", string server = null, string data = null)
 	{
-		string data = Path.Combine(Path.GetTempPath(), "climber-tests", Guid.NewGuid().ToString("N"));
-		return new Host(platform, server, data);
+		return new Host(platform, server, data ?? Path.Combine(Path.GetTempPath(), "climber-tests", Guid.NewGuid().ToString("N")));
 	}
 
 	/// <summary>Skips both logos and the title.</summary>
-	public static Host AtMainMenu(string platform = "PC", string server = null)
+	public static Host AtMainMenu(string platform = "PC", string server = null, string data = null)
 	{
-		Host host = New(platform, server);
+		Host host = New(platform, server, data);
 		host.Run("key space", "wait 0.2", "key space", "wait 0.2", "key a");
 		return host;
 	}
