@@ -15,11 +15,18 @@ static class Game
 		return new Host(platform, server, data ?? Path.Combine(Path.GetTempPath(), "climber-tests", Guid.NewGuid().ToString("N")));
 	}
 
-	/// <summary>Skips both logos and the title.</summary>
+	/// <summary>Runs the game until the condition holds, for five seconds at the most.</summary>
+	public static void Until(this Host host, Func<bool> done)
+	{
+		for (int i = 0; i < 50 && !done(); i++) host.Wait(0.1f);
+	}
+
+	/// <summary>Skips both logos and the title; in the Gamestick build, until the platform gave a session.</summary>
 	public static Host AtMainMenu(string platform = "PC", string server = null, string data = null)
 	{
 		Host host = New(platform, server, data);
 		host.Run("key space", "wait 0.2", "key space", "wait 0.2", "key a");
+		if (platform == "Gamestick") host.Until(() => host.GM.GameStickObject.SessionID != "");
 		return host;
 	}
 
