@@ -30,7 +30,7 @@ namespace Play
 			Application.persistentDataPath = data ?? Path.Combine(Path.GetTempPath(), "climber-data");
 			Engine.LevelBuilder = Build;
 			Engine.AfterFixedStep = Contacts;
-			Engine.LoadFirstLevel();
+			Build(0);
 			Frame();
 		}
 

@@ -102,7 +102,7 @@ namespace UnityEngine
 
 	public class Texture2D : Object { }
 	public class Sprite : Object { }
-	public class TextAsset : Object { public string text = ""; }
+	public class TextAsset : Object { }
 
 	/// <summary>A real HTTP GET, started at once and read in the background.</summary>
 	public class WWW : IDisposable

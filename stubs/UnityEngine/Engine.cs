@@ -44,11 +44,6 @@ namespace UnityEngine
 			Random.seed = 0;
 		}
 
-		public static void LoadFirstLevel()
-		{
-			LevelBuilder(0);
-		}
-
 		public static void Step(float dt)
 		{
 			Time.Advance(dt);
