@@ -123,7 +123,8 @@ namespace Play
 		void Contacts()
 		{
 			List<GameObject> live = Engine.Objects.Where(g => g.activeInHierarchy).ToList();
-			foreach (PlayerScript ps in live.Select(g => g.GetComponent<PlayerScript>()).Where(p => p != null))
+			List<PlayerScript> players = live.Select(g => g.GetComponent<PlayerScript>()).Where(p => p != null).ToList();
+			foreach (PlayerScript ps in players)
 			{
 				Rigidbody2D body = ps.rigidbody2D;
 				Vector3 at = ps.transform.position;
@@ -145,7 +146,7 @@ namespace Play
 			foreach (ModuleWidthTrigger trigger in live.Select(g => g.GetComponent<ModuleWidthTrigger>()).Where(t => t != null))
 			{
 				Vector2 size = trigger.GetComponent<BoxCollider2D>().size;
-				foreach (PlayerScript ps in live.Select(g => g.GetComponent<PlayerScript>()).Where(p => p != null))
+				foreach (PlayerScript ps in players)
 				{
 					Vector3 d = ps.transform.position - trigger.transform.position;
 					bool within = Math.Abs(d.x) <= size.x / 2 && Math.Abs(d.y) <= size.y / 2;
