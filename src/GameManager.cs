@@ -632,13 +632,15 @@ public class GameManager : MonoBehaviour {
 				SinglePlayerPanelBatteries.text = Player1.pickUps+"";
 			}
 			
-			if(Player1.currentPlayerState == PlayerScript.GameState.Started || Player2.currentPlayerState == PlayerScript.GameState.Boosting)
+			if(Player1.currentPlayerState == PlayerScript.GameState.Started || Player1.currentPlayerState == PlayerScript.GameState.Boosting)
 			{
 		
 				MultiPlayerPlayer1Height.text = Mathf.Round(Player1.currentHeightMeters) + "m";
 				MultiPlayerPlayer1Boosts.text = Player1.boosts+"";
 				MultiPlayerPlayer1Batteries.text = Player1.pickUps+"";
-	
+			}
+			if(Player2.currentPlayerState == PlayerScript.GameState.Started || Player2.currentPlayerState == PlayerScript.GameState.Boosting)
+			{
 					MultiPlayerPlayer2Height.text = Mathf.Round(Player2.currentHeightMeters) + "m";
 					MultiPlayerPlayer2Boosts.text = Player2.boosts+"";
 					MultiPlayerPlayer2Batteries.text = Player2.pickUps+"";
@@ -657,7 +659,7 @@ public class GameManager : MonoBehaviour {
 			}
 		
 		
-		if(Player1.currentPlayerState == PlayerScript.GameState.Dead)
+		if(GameOverPanel.activeInHierarchy)
 		{
 			if(turnUpDarkAlpha)
 			{	
@@ -1117,7 +1119,7 @@ public class GameManager : MonoBehaviour {
 	private void showDieScreen()
 	{
 		
-		// Starts the overlay fade that Update runs while player 1 is dead. Player 2's statistics
+		// Starts the overlay fade that Update runs while this panel shows. Player 2's statistics
 		// are shown only in multiplayer.
 		moveGameOverPanel = true;
 		turnUpDarkAlpha =true;

@@ -695,7 +695,8 @@ public class PlayerScript : MonoBehaviour
 	
 	public void EnterGhostMode()
 	{
-		// Ghost lasts 3 s; the countdown label ticks once a second until it reaches 0.
+		// Ghost lasts 3 s; the countdown label ticks once a second down to 1, and ExitGhostMode
+		// hides it.
 		ghostmodeCountdown = 3;
 		if(playerNumber==1)
 		{
@@ -743,12 +744,11 @@ public class PlayerScript : MonoBehaviour
 	
 	public void CoopRespawn()
 	{
-		// EnterGhostMode runs before the panels are toggled here, so the ghost label it shows is
-		// hidden again right away for both players.
+		// EnterGhostMode runs after the panels are toggled here, so the ghost label it shows
+		// stands in place of the player's panel.
 		dead = false;
 		rigidbody2D.isKinematic = false;
 		PSC.gameObject.SetActive(true);
-		EnterGhostMode();
 		transform.position = new Vector3(localX,transform.position.y,transform.position.z);
 		if(playerNumber==1)
 		{
@@ -760,6 +760,7 @@ public class PlayerScript : MonoBehaviour
 			GM.togglePlayer2Panel(true);
 			GM.MultiPlayerRightPressA.gameObject.SetActive(false);
 		}
+		EnterGhostMode();
 	}
 	
 	public void CoopStartReviveCollect()
@@ -782,7 +783,7 @@ public class PlayerScript : MonoBehaviour
 			GM.MultiPlayerRightPressA.GetComponent<UILabel>().text = "Ghost Mode! \n"+ghostmodeCountdown;
 		}
 
-		if(ghostmodeCountdown>0)
+		if(ghostmodeCountdown>1)
 		{
 			Invoke("countdownGhostMode",1);
 		}

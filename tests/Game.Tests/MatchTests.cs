@@ -132,6 +132,49 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void EachGhostShowsItsCountdownInPlaceOfItsHudUntilTheGhostEnds()
+	{
+		Host host = Game.TwoPlayers(3);
+		foreach (var (dead, survivor) in new[] { (1, 2), (2, 1) })
+		{
+			string p = "MultiPlayerPlayer" + dead;
+			host.Run("hit electro " + dead);
+			Pickups(host, 30, survivor);
+			var counted = new[] { 0.5f, 1, 1 }.Select(t => { host.Wait(t); string[] shown = host.Screen().Split('\n'); return (shown.FirstOrDefault(l => l.Contains("Ghost Mode!")) ?? "-").Last() + (shown.Any(l => l.Contains(p + "Height:")) ? " hud" : ""); }).ToList();
+			Assert.Equal(new[] { "3", "2", "1" }, counted);
+			host.Wait(1);
+			Assert.DoesNotContain("Ghost Mode!", host.Screen());
+			HudFollows(host, dead == 1 ? host.GM.Player1 : host.GM.Player2);
+		}
+	}
+
+	static void HudFollows(Host host, PlayerScript player)
+	{
+		UILabel height = player.playerNumber == 1 ? host.GM.MultiPlayerPlayer1Height : host.GM.MultiPlayerPlayer2Height;
+		Assert.True(height.gameObject.activeInHierarchy);
+		Assert.InRange(player.currentHeightMeters - float.Parse(height.text.TrimEnd('m')), -0.5f, 10);
+	}
+
+	[Fact]
+	public void EachPlayersHudFollowsHimWhileTheOtherBoosts()
+	{
+		Host host = Game.TwoPlayers(0);
+		Pickups(host, 10);
+		host.Run("button Fire2", "wait 1");
+		HudFollows(host, host.GM.Player1);
+		HudFollows(host, host.GM.Player2);
+	}
+
+	[Fact]
+	public void TheOverlayFadesInWhenPlayerTwoDiesToo()
+	{
+		Host host = Game.TwoPlayers(0);
+		host.Run("hit electro 2", "wait 1.5");
+		Assert.Contains("label GameOverPlayer1Win", host.Screen());
+		Assert.Equal(1, host.GM.GameOverDarkSprite.color.a, 3);
+	}
+
+	[Fact]
 	public void PauseKeepsTheStatesFreezesTimeAndContinueCountsDownBeforeRestoringThem()
 	{
 		Host host = Game.Climbing();
