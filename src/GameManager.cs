@@ -353,6 +353,7 @@ public class GameManager : MonoBehaviour {
 		}
 		if(MenuLoadRestart == 1)
 		{
+			PlayerPrefs.SetInt("backToMainMenu",0);
 			TitleScreenPanel.SetActive(false);
 			MainMenuPanel.SetActive(true);
 		}
@@ -399,8 +400,9 @@ public class GameManager : MonoBehaviour {
 			Debug.LogWarning("exception caught: " + error.Message + " | type: " + error.GetType().ToString());
 		}
 		
-		// Clears any time scale left from a pause before the scene was reloaded.
+		// Clears any time scale and paused sound left from a pause before the scene was reloaded.
 		Time.timeScale=1;
+		AudioListener.pause = false;
 	}
 	
 	void Update () {
@@ -723,8 +725,8 @@ public class GameManager : MonoBehaviour {
 				Player2CountdownGameObject.SetActive(false);
 			
 			AudioListener.pause=false;
-			// Restores the states saved by PauseGame. If a player was paused before launch, this
-			// returns them to PreGame instead of Started.
+			// Restores the states saved by PauseGame, where a launch, boost or ghost that ran out
+			// during the pause has left Started (PlayerScript.SetState).
 			Player1.currentPlayerState = Player1PrevState;
 			if(Player1.multiPlayer)
 				Player2.currentPlayerState = Player2PrevState;
@@ -1056,16 +1058,16 @@ public class GameManager : MonoBehaviour {
 	private void launchSP()
 	{
 		SMM.gameStart();
-		Player1.currentPlayerState = PlayerScript.GameState.Started;
+		Player1.SetState(PlayerScript.GameState.Started);
 		Player1SpriteContainer.SetActive(true);
 	}
 
 	private void launchMP()
 	{
 		SMM.gameStart();
-		Player1.currentPlayerState = PlayerScript.GameState.Started;
+		Player1.SetState(PlayerScript.GameState.Started);
 		Player1SpriteContainer.SetActive(true);
-		Player2.currentPlayerState = PlayerScript.GameState.Started;
+		Player2.SetState(PlayerScript.GameState.Started);
 		Player2SpriteContainer.SetActive(true);
 	}
 	

@@ -609,8 +609,9 @@ public class PlayerScript : MonoBehaviour
 		PSC.GetComponent<CircleCollider2D>().enabled = true;
 		PSC.rigidbody2D.isKinematic = false;
 		rigidbody2D.isKinematic = false;
-		// endBoost always returns to Started, even if another state was set during the boost.
-		currentPlayerState = GameState.Started;
+		// A player who has won during the boost stays stopped.
+		if(currentPlayerState!=GameState.Win)
+			SetState(GameState.Started);
 		
 		// Redraws the fill and indicator from the pickups left after the boost cost.
 		if(pickUps<boostAt)
@@ -720,7 +721,7 @@ public class PlayerScript : MonoBehaviour
 	
 	public void ExitGhostMode()
 	{
-		currentPlayerState = GameState.Started;
+		SetState(GameState.Started);
 		GetComponent<CircleCollider2D>().radius = 0.5f;
 		if(playerNumber==1)
 		{
@@ -735,6 +736,20 @@ public class PlayerScript : MonoBehaviour
 			GM.MultiPlayerRightPressA.GetComponent<UILabel>().text = string.Empty;
 		}
 		PSC.renderer.material.color = new Color(1,1,1,1);
+	}
+	
+	/// <summary>
+	/// Sets the state that a timed change brings; while the game is paused it becomes the state
+	/// that the end of the countdown puts back.
+	/// </summary>
+	public void SetState(GameState state)
+	{
+		if(currentPlayerState!=GameState.Pause)
+			currentPlayerState = state;
+		else if(playerNumber==1)
+			GM.Player1PrevState = state;
+		else
+			GM.Player2PrevState = state;
 	}
 	
 	public void CoopDeath()

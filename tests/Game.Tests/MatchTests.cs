@@ -166,11 +166,13 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void TheOverlayFadesInWhenPlayerTwoDiesToo()
+	public void AWinnerWhoWasBoostingStaysStoppedAndTheOverlayFadesInWhenPlayerTwoDies()
 	{
 		Host host = Game.TwoPlayers(0);
-		host.Run("hit electro 2", "wait 1.5");
-		Assert.Contains("label GameOverPlayer1Win", host.Screen());
+		Pickups(host, 10);
+		host.Run("button Fire2", "wait 0.3", "hit electro 2", "wait 2.5");
+		Assert.Equal(PlayerScript.GameState.Win, host.GM.Player1.currentPlayerState);
+		Assert.Contains("label GameOverPlayer1height: " + Mathf.Round(host.GM.Player1.currentHeightMeters) + "m", host.Screen());
 		Assert.Equal(1, host.GM.GameOverDarkSprite.color.a, 3);
 	}
 
@@ -199,6 +201,22 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void ContinueAfterAPauseInTheLaunchOrInABoostLeavesThePlayerStarted()
+	{
+		Host host = Game.AtMainMenu();
+		host.Run("click main_menu_btn/single", "click SinglePanel/start", "wait 0.1", "button Fire1", "wait 0.5");
+		PlayerScript player = host.GM.Player1;
+		foreach (string during in new[] { "launch", "boost" })
+		{
+			if (during == "boost") { Pickups(host, 10); host.Run("button Fire2", "wait 0.3"); }
+			host.Run("key escape", "wait 0.6", "click pause_menu_btn/Continue", "wait 4.1");
+			Assert.Equal(PlayerScript.GameState.Started, player.currentPlayerState);
+		}
+		host.Run("hit electro");
+		Assert.Equal(PlayerScript.GameState.Dead, player.currentPlayerState);
+	}
+
+	[Fact]
 	public void RestartKeepsTheModeMainMenuReturnsToTheMenuAndQuittingClearsTheFlags()
 	{
 		Host host = Game.Climbing(2);
@@ -208,6 +226,8 @@ public class MatchTests
 
 		host.Run("key escape", "wait 0.6", "hover pause_menu_btn/Restart", "click IngameRestartPanel/mainmenu", "wait 0.1");
 		Assert.Equal(new[] { "MainMenuPanel" }, host.Panels());
+		Assert.False(AudioListener.pause);
+		Assert.Contains("backToMainMenu=0", System.IO.File.ReadAllText(System.IO.Path.Combine(Application.persistentDataPath, "playerprefs.txt")));
 		host.Run("quit");
 		Assert.Equal(0, PlayerPrefs.GetInt("backToMainMenu") + PlayerPrefs.GetInt("restartSP"));
 		Assert.Contains("backToMainMenu=0", System.IO.File.ReadAllText(System.IO.Path.Combine(Application.persistentDataPath, "playerprefs.txt")));
