@@ -281,7 +281,8 @@ namespace Play
 			strafe.MidgroundObjects = new List<GameObject> { Piece("Drifter0", "Untagged").gameObject, Piece("Drifter1", "Untagged").gameObject };
 			strafe.LiveObjects = new List<GameObject>();
 
-			GameObject trigger = Obj("SpawnTrigger", container);
+			// 65 below the player, where its Update keeps it: below what the camera shows.
+			GameObject trigger = Obj("SpawnTrigger", container, true, 0, -12.7f - 65);
 			trigger.AddComponent<BoxCollider2D>();
 			SpawnTrigger spawn = trigger.AddComponent<SpawnTrigger>();
 			spawn.WS = walls;
