@@ -362,6 +362,9 @@ public class GameManager : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
+		// The music player kept from an earlier load plays on, and this scene's copy destroys itself.
+		if(SoundManagerMusicScript.Instance != null)
+			SMM = SoundManagerMusicScript.Instance;
 		// Applies the inspector frame cap. The fade and spinner steps elsewhere are per frame, so
 		// their speed depends on this rate.
 		Application.targetFrameRate = framerateLimit;

@@ -300,8 +300,8 @@ public class PlayerScript : MonoBehaviour
 	void verticalMovement()
 	{
 		// smoothDeltaTime evens out frame spikes; temporarySpeedBoost is already inside
-		// currentSpeed while at or below heightCap, so there it counts twice.
-		transform.Translate(Vector2.up * ((currentSpeed + temporarySpeedBoost) * Time.smoothDeltaTime));
+		// currentSpeed.
+		transform.Translate(Vector2.up * (currentSpeed * Time.smoothDeltaTime));
 	}
 	
 	void horizontalMovement()
@@ -428,7 +428,7 @@ public class PlayerScript : MonoBehaviour
 	
 	void batteryPickup(Collider2D other)
 	{
-		SM.playCollect(other.transform.position.x);
+		SM.playCollect(other.transform.position.x - centerBetweenWalls);
 		
 		GM.BatteryPickup(other);
 		

@@ -60,8 +60,7 @@ public class PlayerSpriteContainerScript : MonoBehaviour
 			// rate 2.
 			distanceToPlayerObject = Mathf.Lerp(distanceToPlayerObject,targetDistanceToPlayerObject, time * Time.deltaTime);
 			
-			// Sets an all-zero quaternion, not the identity, as the rotation while boosting.
-			transform.localRotation = new Quaternion(0,0,0,0);
+			transform.localRotation = Quaternion.identity;
 			transform.position = Player.transform.position + Vector3.up * distanceToPlayerObject;
 			
 			//boost beams

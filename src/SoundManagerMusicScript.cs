@@ -47,8 +47,8 @@ public class SoundManagerMusicScript : MonoBehaviour
 	{
 		playBackgroundMusic = true;
 		audio.PlayOneShot(start);
-		// Plays start, then bridge, then full, looping back to bridge; stop() clears the flag so
-		// the queued invoke goes quiet.
+		// Plays start, then bridge, then full, looping back to bridge; stop() clears the flag and
+		// cancels the queued invokes.
 		Invoke("playBridge",start.length);
 	}
 	
@@ -73,6 +73,8 @@ public class SoundManagerMusicScript : MonoBehaviour
 	public void stop()
 	{
 		playBackgroundMusic = false;
+		CancelInvoke("playBridge");
+		CancelInvoke("playFinal");
 		audio.Stop();
 	}
 	
@@ -83,6 +85,8 @@ public class SoundManagerMusicScript : MonoBehaviour
 	
 	public void boostStop()
 	{
+		// Comes back to the volume chosen in the options, which may have changed since Start.
+		maxVol = PlayerPrefs.GetFloat("MusicVolume");
 		Invoke ("turnUp",0.025f);
 	}
 	

@@ -52,6 +52,7 @@ public class SoundManagerScript : MonoBehaviour {
 		
 	}
 	public void playDieSound(float _pos){
+		audio.pan = 0f;
 		audio.PlayOneShot(dieSound);
 	}
 	public void playStartingsquence(){

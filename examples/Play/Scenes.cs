@@ -46,9 +46,7 @@ namespace Play
 			gm.MMPH = mmph;
 			gm.TargetPlatform = platform;
 			gm.framerateLimit = 60;
-			// The scene's music player destroys itself when one kept from an earlier load plays on.
-			SoundManagerMusicScript kept = SoundManagerMusicScript.Instance;
-			gm.SMM = kept ? kept : music;
+			gm.SMM = music;
 			gm.SMMenu = Sound("MenuSound", null);
 			gm.InternetConnectionTimeout = 10;
 			gm.ScrollSpeed = 0.05f;

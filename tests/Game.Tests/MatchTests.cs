@@ -36,9 +36,13 @@ public class MatchTests
 		Assert.Equal((PlayerScript.GameState.Boosting, 25f, 0, 0), (player.currentPlayerState, player.temporarySpeedBoost, player.pickUps, player.boosts));
 		Assert.True(player.rigidbody2D.isKinematic && !player.GetComponent<CircleCollider2D>().enabled);
 		Assert.Equal("boost", player.SM.audio.lastClip.name);
-		host.Wait(0.8f);
+		float y = player.transform.position.y;
+		host.Wait(0.5f);
+		Assert.InRange((player.transform.position.y - y) / 0.5f, player.currentSpeed - 3, player.currentSpeed + 1);
+		host.Wait(0.3f);
 		Assert.Equal(0, host.GM.SMM.audio.volume);
 		Assert.True(player.PSC.transform.position.y > player.transform.position.y);
+		Assert.Equal(Quaternion.identity, player.PSC.transform.localRotation);
 		Assert.True(player.PSC.redBeam.GetComponent<SpriteRenderer>().color.a > 0);
 
 		host.Wait(1.5f);

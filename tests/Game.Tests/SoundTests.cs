@@ -22,6 +22,9 @@ public class SoundTests
 		Assert.Equal(0.3f, gm.SMM.audio.volume, 3);
 
 		Game.Climbing(0, host);
+		for (int i = 0; i < 10; i++) host.Run("trigger magnetPickup");
+		host.Run("button Fire2", "wait 2.6");
+		Assert.Equal(0.3f, host.GM.SMM.audio.volume, 3);
 		host.Run("key escape", "wait 0.6", "hover pause_menu_btn/Options", "select IngameOptionsPanel/IngameSFXSlider", "button L1 Button", "button L1 Button");
 		Assert.Equal(0.8f, host.GM.IngameSFXSlider.sliderValue, 3);
 		Assert.Equal(0.8f, host.GM.Player1.SM.audio.volume, 3);
@@ -40,19 +43,21 @@ public class SoundTests
 		SoundManagerMusicScript music = host.GM.SMM;
 		var heard = new[] { 0, 2, 4, 8 }.Select(t => { host.Wait(t); return music.audio.lastClip.name; }).ToList();
 		Assert.Equal(new[] { "music start", "music bridge", "music full", "music bridge" }, heard);
-		host.Run("hit electro", "wait 12");
+		host.Run("hit electro", "wait 1.1");
 		Assert.False(music.playBackgroundMusic);
 		Assert.Equal("music bridge", music.audio.lastClip.name);
 
+		// a quick restart: the last game's queued full (due 4 s after its bridge) is not heard
 		host.Run("click GameOverPanel/restart", "wait 0.1");
 		Assert.Same(music, SoundManagerMusicScript.Instance);
 		Assert.Single(Engine.Objects, g => g.GetComponent<SoundManagerMusicScript>() != null);
-		host.Run("button Fire1", "wait 2");
+		host.Run("button Fire1", "wait 2.8");
+		Assert.Same(music, host.GM.SMM);
 		Assert.Equal("music start", music.audio.lastClip.name);
 	}
 
 	[Fact]
-	public void PickupSoundsArePannedAndTakenInTurnAndTheWallRollsWhileTouched()
+	public void PickupSoundsArePannedByTheirSideAndTakenInTurnTheWallRollsWhileTouchedAndTheDieSoundIsCentred()
 	{
 		Host host = Game.Climbing();
 		SoundManagerScript sound = host.GM.Player1.SM;
@@ -65,8 +70,12 @@ public class SoundTests
 		Assert.Equal(7, host.GM.Player1.pickUps);
 		Assert.Equal("collect_2", sound.audio.lastClip.name);
 
-		host.Run("key space", "wait 0.3");
+		host.Run("key space", "wait 0.35");
 		Assert.False(host.GM.Player1.SMR.audio.isPlaying);
 		Assert.Equal("fromWall", sound.audio.lastClip.name);
+		host.Run("trigger magnetPickup");
+		Assert.InRange(sound.audio.pan, -1, -0.2f);
+		host.Run("hit electro");
+		Assert.Equal(("dieSound", 0f), (sound.audio.lastClip.name, sound.audio.pan));
 	}
 }
