@@ -50,12 +50,13 @@ namespace Play
 			string rest = string.Join(" ", words.Skip(1));
 			switch (words[0])
 			{
-				case "key": Input.PressKey(rest); Frame(); Input.ReleaseKey(rest); Frame(); break;
+				case "key": foreach (string key in words.Skip(1)) Input.PressKey(key); Frame(); foreach (string key in words.Skip(1)) Input.ReleaseKey(key); Frame(); break;
 				case "button": Input.PressButton(rest); Frame(); break;
 				case "axis": Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
 				case "joysticks": Input.SetJoysticks(int.Parse(words[1])); break;
 				case "touch": Input.TouchBegan(); Frame(); break;
 				case "hover": case "click": case "select": Pointer(words[0], rest); break;
+				case "choose": Choose(words[1], string.Join(" ", words.Skip(2))); break;
 				case "hit": case "leave": case "trigger": Contact(words[0], words[1], words.Length > 2 ? int.Parse(words[2]) : 1); break;
 				case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 				case "show": output.Write(Show()); break;
@@ -97,6 +98,16 @@ namespace Play
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			}
 			else UICamera.selectedObject = target;
+			Frame();
+		}
+
+		/// <summary>NGUI's click on an item of a popup list: the item becomes its selection.</summary>
+		void Choose(string name, string item)
+		{
+			GameObject target = GameObject.Find(name);
+			UIPopupList popup = target == null ? null : target.GetComponent<UIPopupList>();
+			if (popup == null) { output.WriteLine("no active popup list " + name); return; }
+			popup.selection = item;
 			Frame();
 		}
 
@@ -168,11 +179,12 @@ namespace Play
 			return ps.transform.parent.FindChild(side > 0 ? "plusWall" : "minusWall").gameObject;
 		}
 
-		/// <summary>What the screen shows: logos, active panels (objects named so), texts, sprites, sliders and players.</summary>
+		/// <summary>What the screen shows and what is heard: logos, active panels (objects named so), texts, sprites,
+		/// sliders, scroll bars, the language, cameras, sounds and players.</summary>
 		public string Show()
 		{
 			var screen = new StringBuilder();
-			screen.AppendLine("-- scene " + Application.loadedLevel + " at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s");
+			screen.AppendLine("-- scene " + Application.loadedLevel + " at " + F(Time.time) + "s, sound " + (AudioListener.pause ? "paused" : "on"));
 			foreach (var (texture, color) in GUI.drawn)
 				screen.AppendLine("logo " + texture.name + " alpha " + color.a.ToString("0.00", CultureInfo.InvariantCulture));
 			foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null).ToList()) Describe(root, screen);
@@ -196,15 +208,29 @@ namespace Play
 				screen.AppendLine("sprite " + g.name + ": " + sprite.spriteName + (sprite.color.a < 1 ? " alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture) : ""));
 			UISlider slider = g.GetComponent<UISlider>();
 			if (slider != null) screen.AppendLine("slider " + g.name + ": " + slider.sliderValue.ToString("0.0", CultureInfo.InvariantCulture));
+			UIScrollBar bar = g.GetComponent<UIScrollBar>();
+			if (bar != null) screen.AppendLine("scroll bar " + g.name + ": " + F(bar.scrollValue));
+			Localization language = g.GetComponent<Localization>();
+			if (language != null) screen.AppendLine("language " + language.currentLanguage);
+			Camera camera = g.GetComponent<Camera>();
+			if (camera != null && camera.enabled)
+				screen.AppendLine("camera " + g.name + ": rect " + F(camera.pixelRect.x) + " " + F(camera.pixelRect.y) + " " + F(camera.pixelRect.width) + "x" + F(camera.pixelRect.height)
+					+ " at " + F(g.transform.position.x) + " " + F(g.transform.position.y) + " " + F(g.transform.position.z));
+			AudioSource source = g.GetComponent<AudioSource>();
+			if (source != null && source.lastClip != null)
+				screen.AppendLine("sound " + g.name + ": " + source.lastClip.name + " volume " + F(source.volume) + " pan " + F(source.pan));
 			UIPopupList popup = g.GetComponent<UIPopupList>();
 			if (popup != null) screen.AppendLine("popup " + g.name + ": " + popup.selection + " of " + string.Join(", ", popup.items));
 			SpriteRenderer image = g.GetComponent<SpriteRenderer>();
-			if (image != null && image.enabled && image.sprite != null) screen.AppendLine("image " + g.name + ": " + image.sprite.name);
+			if (image != null && image.enabled && image.sprite != null)
+				screen.AppendLine("image " + g.name + ": " + image.sprite.name + (image.material.color.a < 1 ? " alpha " + F(image.material.color.a) : ""));
 			PlayerScript ps = g.GetComponent<PlayerScript>();
 			if (ps != null)
 				screen.AppendLine("player " + ps.playerNumber + ": " + ps.currentPlayerState + " height " + Mathf.Round(ps.currentHeightMeters) + "m x "
 					+ ps.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) + " pickups " + ps.pickUps + " boosts " + ps.boosts);
 			foreach (Transform child in g.transform) Describe(child.gameObject, screen);
 		}
+
+		static string F(float value) { return value.ToString("0.00", CultureInfo.InvariantCulture); }
 	}
 }

@@ -118,8 +118,8 @@ public class MenuTests
 		Host host = Game.AtMainMenu();
 		host.Run("click main_menu_btn/Options", "click OptionsPanel/language", "wait 0.1");
 		Assert.Contains("popup LanguagePanel: English of English, Deutsch", host.Screen());
-		Game.Find<UIPopupList>("LanguagePanel").selection = "Deutsch";
-		Assert.Equal("Deutsch", Localization.instance.currentLanguage);
+		host.Run("choose LanguagePanel Deutsch");
+		Assert.Contains("language Deutsch", host.Screen());
 	}
 
 	[Fact]
