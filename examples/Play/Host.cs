@@ -186,7 +186,7 @@ namespace Play
 			var screen = new StringBuilder();
 			screen.AppendLine("-- scene " + Application.loadedLevel + " at " + F(Time.time) + "s, sound " + (AudioListener.pause ? "paused" : "on"));
 			foreach (var (texture, color) in GUI.drawn)
-				screen.AppendLine("logo " + texture.name + " alpha " + color.a.ToString("0.00", CultureInfo.InvariantCulture));
+				screen.AppendLine("logo " + texture.name + " alpha " + F(color.a));
 			foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null).ToList()) Describe(root, screen);
 			return screen.ToString();
 		}
@@ -205,7 +205,7 @@ namespace Play
 			if (label != null) screen.AppendLine("label " + g.name + ": " + label.text.Replace("\n", " / "));
 			UISprite sprite = g.GetComponent<UISprite>();
 			if (sprite != null && (sprite.spriteName != "" || sprite.color.a < 1))
-				screen.AppendLine("sprite " + g.name + ": " + sprite.spriteName + (sprite.color.a < 1 ? " alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+				screen.AppendLine("sprite " + g.name + ": " + sprite.spriteName + (sprite.color.a < 1 ? " alpha " + F(sprite.color.a) : ""));
 			UISlider slider = g.GetComponent<UISlider>();
 			if (slider != null) screen.AppendLine("slider " + g.name + ": " + slider.sliderValue.ToString("0.0", CultureInfo.InvariantCulture));
 			UIScrollBar bar = g.GetComponent<UIScrollBar>();
@@ -227,7 +227,7 @@ namespace Play
 			PlayerScript ps = g.GetComponent<PlayerScript>();
 			if (ps != null)
 				screen.AppendLine("player " + ps.playerNumber + ": " + ps.currentPlayerState + " height " + Mathf.Round(ps.currentHeightMeters) + "m x "
-					+ ps.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) + " pickups " + ps.pickUps + " boosts " + ps.boosts);
+					+ F(ps.transform.position.x) + " pickups " + ps.pickUps + " boosts " + ps.boosts);
 			foreach (Transform child in g.transform) Describe(child.gameObject, screen);
 		}
 

@@ -280,7 +280,7 @@ namespace Play
 			strafe.LiveObjects = new List<GameObject>();
 
 			// 65 below the player, where its Update keeps it: below what the camera shows.
-			GameObject trigger = Obj("SpawnTrigger", container, true, 0, -12.7f - 65);
+			GameObject trigger = Obj("SpawnTrigger", container, true, 0, player.transform.localPosition.y - 65);
 			trigger.AddComponent<BoxCollider2D>();
 			SpawnTrigger spawn = trigger.AddComponent<SpawnTrigger>();
 			spawn.WS = walls;
