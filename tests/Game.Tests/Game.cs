@@ -50,6 +50,12 @@ static class Game
 		return host;
 	}
 
+	/// <summary>Player P gathers that many batteries, one a frame.</summary>
+	public static void Pickups(Host host, int count, int player = 1)
+	{
+		for (int i = 0; i < count; i++) host.Run("trigger magnetPickup " + player);
+	}
+
 	public static string[] Panels(this Host host)
 	{
 		return host.Screen().Split('\n').Where(l => l.StartsWith("panel ")).Select(l => l.Substring(6)).ToArray();

@@ -5,17 +5,12 @@ using Xunit;
 
 public class MatchTests
 {
-	static void Pickups(Host host, int count, int player = 1)
-	{
-		for (int i = 0; i < count; i++) host.Run("trigger magnetPickup " + player);
-	}
-
 	[Fact]
 	public void PickupsGrowTheFillAndEveryBoostAtPickupsGiveABoost()
 	{
 		Host host = Game.Climbing();
 		PlayerScript player = host.GM.Player1;
-		var seen = new[] { 5, 5, 5, 5 }.Select(n => { Pickups(host, n); return new[] { player.pickUps, player.boosts, player.redFill.localScale.x, player.redIndicator.localScale.x }; }).ToList();
+		var seen = new[] { 5, 5, 5, 5 }.Select(n => { Game.Pickups(host, n); return new[] { player.pickUps, player.boosts, player.redFill.localScale.x, player.redIndicator.localScale.x }; }).ToList();
 		Assert.Equal(new[] { 5, 0, 0.7f, 0 }, seen[0], new Near());
 		Assert.Equal(new[] { 10, 1, 1, 0.4f }, seen[1], new Near());
 		Assert.Equal(new[] { 15, 1, 1, 0.7f }, seen[2], new Near());
@@ -28,7 +23,7 @@ public class MatchTests
 	{
 		Host host = Game.Climbing();
 		PlayerScript player = host.GM.Player1;
-		Pickups(host, 10);
+		Game.Pickups(host, 10);
 		Assert.True(player.PSC.MagentaTrail.activeSelf);
 		Assert.Contains("label BoostReadyPressB: Boost ready: press B", host.Screen());
 
@@ -117,10 +112,10 @@ public class MatchTests
 		PlayerScript first = host.GM.Player1, second = host.GM.Player2;
 		host.Run("hit electro 1");
 		Assert.Contains("label MultiPlayerPlayer2ReviveNote: Collect 30 batteries", host.Screen());
-		Pickups(host, 29, 2);
+		Game.Pickups(host, 29, 2);
 		Assert.Equal((PlayerScript.GameState.Dead, 0, "29"), (first.currentPlayerState, second.pickUps, host.GM.MultiPlayerPlayer2ReviveCounter.text));
 		Assert.Equal(29 / 30f, host.GM.MultiPlayerPlayer2ReviveBar.sliderValue, 3);
-		Pickups(host, 1, 2);
+		Game.Pickups(host, 1, 2);
 		Assert.Equal(PlayerScript.GameState.Ghost, first.currentPlayerState);
 		host.Wait(0.5f);
 		float alpha = first.PSC.renderer.material.color.a;
@@ -143,7 +138,7 @@ public class MatchTests
 		{
 			string p = "MultiPlayerPlayer" + dead;
 			host.Run("hit electro " + dead);
-			Pickups(host, 30, survivor);
+			Game.Pickups(host, 30, survivor);
 			var counted = new[] { 0.5f, 1, 1 }.Select(t => { host.Wait(t); string[] shown = host.Screen().Split('\n'); return (shown.FirstOrDefault(l => l.Contains("Ghost Mode!")) ?? "-").Last() + (shown.Any(l => l.Contains(p + "Height:")) ? " hud" : ""); }).ToList();
 			Assert.Equal(new[] { "3", "2", "1" }, counted);
 			host.Wait(1);
@@ -163,7 +158,7 @@ public class MatchTests
 	public void EachPlayersHudFollowsHimWhileTheOtherBoosts()
 	{
 		Host host = Game.TwoPlayers(0);
-		Pickups(host, 10);
+		Game.Pickups(host, 10);
 		host.Run("button Fire2", "wait 1");
 		HudFollows(host, host.GM.Player1);
 		HudFollows(host, host.GM.Player2);
@@ -173,7 +168,7 @@ public class MatchTests
 	public void AWinnerWhoWasBoostingStaysStoppedAndTheOverlayFadesInWhenPlayerTwoDies()
 	{
 		Host host = Game.TwoPlayers(0);
-		Pickups(host, 10);
+		Game.Pickups(host, 10);
 		host.Run("button Fire2", "wait 0.3", "hit electro 2", "wait 2.5");
 		Assert.Equal(PlayerScript.GameState.Win, host.GM.Player1.currentPlayerState);
 		Assert.Contains("label GameOverPlayer1height: " + Mathf.Round(host.GM.Player1.currentHeightMeters) + "m", host.Screen());
@@ -212,7 +207,7 @@ public class MatchTests
 		PlayerScript player = host.GM.Player1;
 		foreach (string during in new[] { "launch", "boost" })
 		{
-			if (during == "boost") { Pickups(host, 10); host.Run("button Fire2", "wait 0.3"); }
+			if (during == "boost") { Game.Pickups(host, 10); host.Run("button Fire2", "wait 0.3"); }
 			host.Run("key escape", "wait 0.6", "click pause_menu_btn/Continue", "wait 4.1");
 			Assert.Equal(PlayerScript.GameState.Started, player.currentPlayerState);
 		}

@@ -22,7 +22,7 @@ public class SoundTests
 		Assert.Equal(0.3f, gm.SMM.audio.volume, 3);
 
 		Game.Climbing(0, host);
-		for (int i = 0; i < 10; i++) host.Run("trigger magnetPickup");
+		Game.Pickups(host, 10);
 		host.Run("button Fire2", "wait 2.6");
 		Assert.Equal(0.3f, host.GM.SMM.audio.volume, 3);
 		host.Run("key escape", "wait 0.6", "hover pause_menu_btn/Options", "select IngameOptionsPanel/IngameSFXSlider", "button L1 Button", "button L1 Button");
