@@ -39,7 +39,7 @@ namespace LanreTro
 
                     break;
                 case "Analytics_GameEvent":
-                    ServiceReceiver.AddComponent<DatabaseRequest>().Request(methodName,ParseTemplate("http://{server}/api/rest/analytics/game-event/{gameid}/event/{event}/view.json?HashMap{{hashmap}}").Replace("{hashmap}",args[0].ToString()));
+                    ServiceReceiver.AddComponent<DatabaseRequest>().Request(methodName,ParseTemplate("http://{server}/api/rest/analytics/game-event/{gameid}/event/{event}/view.json?HashMap{{hashmap}}").Replace("{hashmap}",args[0].ToString()).Replace("{event}",args[1].ToString()));
 
                     break;
                 case "Analytics_StartGame":
@@ -87,7 +87,7 @@ namespace LanreTro
 
                     break;
                 case "LeaderBoard_SaveScore":
-                    ServiceReceiver.AddComponent<DatabaseRequest>().Request(methodName,ParseTemplate("http://{server}/api/rest/game/{gameid}/save-score/{score}/extend/view.json;jsessionid={sessionid}?data={data}").Replace("{score}",args[0].ToString()));
+                    ServiceReceiver.AddComponent<DatabaseRequest>().Request(methodName,ParseTemplate("http://{server}/api/rest/game/{gameid}/save-score/{score}/extend/view.json;jsessionid={sessionid}?data={data}").Replace("{score}",args[0].ToString()).Replace("{data}",args[1].ToString()));
 
                    
                     break;

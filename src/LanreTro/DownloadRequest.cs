@@ -56,8 +56,12 @@ namespace LanreTro
 
 			string path = System.IO.Path.Combine(Application.persistentDataPath,filename);
 
-			ByteArrayToFile(path,www.bytes);
-			gameObject.SendMessage("OnDownloadSuccess", path);
+			if(!string.IsNullOrEmpty(www.error))
+				gameObject.SendMessage("OnDownloadFailed", www.error);
+			else if(ByteArrayToFile(path,www.bytes))
+				gameObject.SendMessage("OnDownloadSuccess", path);
+			else
+				gameObject.SendMessage("OnDownloadFailed", path);
 
 
 

@@ -142,6 +142,7 @@ namespace LanreTro
 
         public void ClearAll()
         {
+            OnAchievementGetAllAchievementsSuccess = null;
             OnAchievementSetAchievementCompleteSuccess = null;
             OnAnalyticsGameEventSuccess = null;
             OnDatabaseFailed = null;

@@ -2,10 +2,10 @@
 // answers every URL that LanreTro's DesktopService builds, from what it was sent.
 // `dotnet run --project stubs/PlatformServer -- PORT [FOLDER]`. Each reply is
 // {"sid":…,"body":…,"time":…}. Connect gives a session to the device; save-score keeps the
-// device's best score; top50 lists the kept scores best first; save-state/state keep and give
-// back the device's data; set-complete/list keep achievements; game events are recorded. It holds
-// no products, so nothing is purchased and no item has a URL, and a purchase is always answered
-// unpaid. Any other path is a file from FOLDER (downloads).
+// device's best score and reads its whole-number data; top50 lists the kept scores best first;
+// save-state/state keep and give back the device's data; set-complete/list keep achievements;
+// game events are recorded. It holds no products, so nothing is purchased and no item has a URL,
+// and a purchase is always answered unpaid. Any other path is a file from FOLDER (downloads).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,9 +100,9 @@ namespace PlatformServer
 			if (device == null) { status = 401; return Encoding.UTF8.GetBytes("no session"); }
 			if ((m = Regex.Match(path, "/game/[^/]+/save-score/(\\d+)/extend/view\\.json$")).Success)
 			{
-				int score = int.Parse(m.Groups[1].Value);
+				int score = int.Parse(m.Groups[1].Value), data = int.Parse(query.Substring(5));
 				scores[device] = Math.Max(score, scores.TryGetValue(device, out int best) ? best : 0);
-				return Reply(sid, new { score });
+				return Reply(sid, new { score, data });
 			}
 			if (Regex.IsMatch(path, "/game/[^/]+/save-state/view\\.json$"))
 			{

@@ -39,7 +39,7 @@ public class PlatformTests : System.IDisposable
 	void Rival(int score)
 	{
 		string sid = (string)LitJson.JsonMapper.ToObject(Get("/api/rest/connect/stick/stick/rival/view.json?uiversion=1"))["sid"];
-		Get("/api/rest/game/climber/save-score/" + score + "/extend/view.json;jsessionid=" + sid);
+		Get("/api/rest/game/climber/save-score/" + score + "/extend/view.json;jsessionid=" + sid + "?data=0");
 	}
 
 	[Fact]
@@ -101,23 +101,24 @@ public class PlatformTests : System.IDisposable
 	public void ConnectGivesTheSessionAndAchievementsStateAndEventsGoThroughTheService()
 	{
 		Serving();
+		var heard = new List<string>();
+		ZaldaVoServices.events.OnAchievementGetAllAchievementsSuccess += a => heard.Add("an earlier game's handler");
 		Host host = Game.AtMainMenu("Gamestick", Address);
 		Assert.Matches("^[0-9A-F]{32}$", host.GM.GameStickObject.SessionID);
-		var heard = new List<string>();
 		ZaldaVoServices.events.OnAchievementSetAchievementCompleteSuccess += r => heard.Add("completed");
 		ZaldaVoServices.events.OnAchievementGetAllAchievementsSuccess += a => heard.Add("owned " + a.body[0]["id"]);
 		ZaldaVoServices.events.OnGameSaveStateSuccess += r => heard.Add("saved");
 		ZaldaVoServices.events.OnGameLoadStateSuccess += s => heard.Add("loaded " + s.body);
 		ZaldaVoServices.events.OnAnalyticsGameEventSuccess += r => heard.Add("event");
-		foreach (var (call, arg) in new[] { (ServiceCalls.Achievement_SetAchievementComplete, "7"), (ServiceCalls.Achievement_GetAllAchievements, null),
-			(ServiceCalls.Game_SaveState, "level-3"), (ServiceCalls.Game_LoadState, null), (ServiceCalls.Analytics_GameEvent, "height=120") })
+		foreach (var (call, args) in new[] { (ServiceCalls.Achievement_SetAchievementComplete, new object[] { "7" }), (ServiceCalls.Achievement_GetAllAchievements, null),
+			(ServiceCalls.Game_SaveState, new object[] { "level-3" }), (ServiceCalls.Game_LoadState, null), (ServiceCalls.Analytics_GameEvent, new object[] { "height=120", "climb" }) })
 		{
 			int before = heard.Count;
-			ZaldaVoServices.Service.Call(call, arg);
+			ZaldaVoServices.Service.Call(call, args);
 			host.Until(() => heard.Count > before);
 		}
 		Assert.Equal(new[] { "completed", "owned 7", "saved", "loaded level-3", "event" }, heard);
-		Assert.Contains(server.GameEvents, e => e.Contains("height=120"));
+		Assert.Contains("climb HashMap{height=120}", server.GameEvents);
 	}
 
 	[Fact]
@@ -155,5 +156,24 @@ public class PlatformTests : System.IDisposable
 		Assert.Equal(new[] { "level.pack", "notes.txt" }, saved.Select(Path.GetFileName).OrderBy(n => n));
 		Assert.All(saved, path => Assert.Equal(Application.persistentDataPath, Path.GetDirectoryName(path)));
 		Assert.Equal("hello", File.ReadAllText(saved.Single(p => p.EndsWith(".txt"))));
+	}
+
+	[Fact]
+	public void ADownloadThatIsMissingOrCannotBeWrittenIsReportedAsFailed()
+	{
+		Serving();
+		string data = Directory.CreateTempSubdirectory("data").FullName;
+		File.WriteAllText(Path.Combine(folder, "taken.pack"), "level");
+		Directory.CreateDirectory(Path.Combine(data, "taken.pack"));
+		Host host = Game.AtMainMenu("Gamestick", Address, data);
+		var heard = new List<string>();
+		ZaldaVoServices.events.OnDownloadSuccess += (url, path) => heard.Add("saved " + path);
+		ZaldaVoServices.events.OnDownloadFailed += (url, message) => heard.Add("failed " + message);
+		ZaldaVoServices.Service.Call(ServiceCalls.DownloadResource, "http://" + Address + "/missing.pack");
+		host.Until(() => heard.Count == 1);
+		ZaldaVoServices.Service.Call(ServiceCalls.DownloadPackage, "http://" + Address + "/taken.pack");
+		host.Until(() => heard.Count == 2);
+		Assert.Equal(new[] { "failed 404 Not Found", "failed " + Path.Combine(data, "taken.pack") }, heard);
+		Assert.False(File.Exists(Path.Combine(data, "missing.pack")));
 	}
 }
