@@ -87,6 +87,7 @@ public class SoundManagerMusicScript : MonoBehaviour
 	{
 		// Comes back to the volume chosen in the options, which may have changed since Start.
 		maxVol = PlayerPrefs.GetFloat("MusicVolume");
+		CancelInvoke("turnDown");
 		Invoke ("turnUp",0.025f);
 	}
 	

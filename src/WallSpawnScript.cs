@@ -99,8 +99,8 @@ public class WallSpawnScript : MonoBehaviour {
 	{
 		bonusModuleSpawned = 0;
 		boostActive = true;
-		// Boost lasts two seconds; calling again restarts the bonus count and schedules another
-		// end.
+		// Boost lasts two seconds; calling again restarts the bonus count and the two seconds.
+		CancelInvoke("endBoost");
 		Invoke ("endBoost", 2);
 	}
 	
